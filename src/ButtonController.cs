@@ -54,6 +54,9 @@ public class ButtonController : InputBase
 
     public void SoundsButton()
     {
+        bool mute = !AudioController.GetGroup(StreamGroup.FX).IsMuted();
+        AudioController.MuteAllStreams(mute, true);
+        SetButtonState(!mute);
     }
     public void MusicButton()
     {
@@ -104,6 +107,7 @@ public class ButtonController : InputBase
     }
     public void BtnMapClick()
     {
+        MapController.Instance.OpenMap();
     }
 
     public void BtnFirePoint()
@@ -142,6 +146,8 @@ public class ButtonController : InputBase
 
     public void BtnAlarm()
     {
+        // Requires an AlarmBtnController component on the same object.
+        GetComponent<AlarmBtnController>().Switch();
     }
 
     public void BtnRate()

@@ -83,10 +83,6 @@ public class Garage : BaseController
 		animationController.Init();
 		MapController.Instance.Init();
 
-		// MapController.Init is called twice, which reshuffles and renumbers the fire points a
-		// second time.
-		MapController.Instance.Init();
-
 		StartAlarm(1f);
 	}
 

@@ -40,9 +40,8 @@ public class PauseModule : MonoBehaviour
         gameObject.transform.DOMoveY(0, 0.4f).SetEase(Ease.OutBack).OnComplete(() =>
         {
             isActive = true;
-            // OnShow and OnClose are invoked without a null check, so a subscriber must exist
-            // before the menu opens or closes.
-            OnShow();
+            // On the road nothing subscribes to OnShow and OnClose.
+            OnShow?.Invoke();
             Time.timeScale = 0;
         });
         AudioControllerBase.Pause(true);        
@@ -58,7 +57,7 @@ public class PauseModule : MonoBehaviour
         gameObject.transform.DOMoveY(8, 0.4f).SetEase(Ease.OutBack).OnComplete(() => 
         { 
             RoadLocation.Instance._Pause = false;
-            OnClose();
+            OnClose?.Invoke();
         });
     }
 }

@@ -305,6 +305,7 @@ public class RoadLocation : BaseController
         IndObTr.localPosition += Vector3.right * -3.5f;
         timerObTr.DOLocalMoveX(0.33f, 0.5f).SetEase(Ease.OutBack).SetDelay(2);
         IndObTr.DOLocalMoveX(0f, 0.5f).SetEase(Ease.OutBack).SetDelay(2);
+        timer.StartTimer();
     }
 
     public void NextLocation()
@@ -318,6 +319,7 @@ public class RoadLocation : BaseController
         AudioController.PlaySound(fanfar.clip, StreamGroup.FX);
         interfaceBtn.SetActive(false);
         createObstacles = false;
+        timer.StopTimer();
         // Only the first call schedules the next-location button, and it appears once the voice
         // clip ends.
         if (!finish)
@@ -414,6 +416,7 @@ public class RoadLocation : BaseController
         pump.SetActive(false);
         _camera.orthographicSize = 4;
         crash = false;
+        finish = false;
 
         AudioControllerBase.PlayMusic(music.clip);
         AudioController.PlaySound(engine.clip, StreamGroup.FX, 1, true);
@@ -423,6 +426,7 @@ public class RoadLocation : BaseController
         DOTween.KillAll();
         speedRoad = statRoadSpeed;
         IndWater.Init();
+        timer.Init();
         pause = false;
         btnNextLocation.SetActive(false);
         roadSegments[0].Init();

@@ -1,0 +1,145 @@
+// Plays the engine's part for the console: runs frames and turns typed commands into touches,
+// keys and pointer clicks. It holds no game logic.
+using System;
+using System.Globalization;
+using System.Linq;
+using Spine.Unity;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public class Player
+{
+    public const float FrameTime = 1f / 30;
+    Vector2 touch;
+
+    public Player(int seed)
+    {
+        Scene.Build(seed);
+        Frames(1);
+    }
+
+    /// <summary>Runs one command; false once the game has quit.</summary>
+    public bool Run(string line)
+    {
+        string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (w.Length == 0) return true;
+        switch (w[0])
+        {
+            case "tap":
+                if (w.Length == 2 ? Find(w[1]) : Point(w, 1))
+                {
+                    Touch(true);
+                    Touch(false);
+                }
+                break;
+            case "down":
+            case "move":
+                if (Point(w, 1)) Touch(true);
+                break;
+            case "up":
+                Touch(false);
+                break;
+            case "key":
+                Input.PressKey(Enum.Parse<KeyCode>(w[1]));
+                Frames(1);
+                break;
+            case "click":
+                Click(w[1]);
+                break;
+            case "wait":
+                Frames((int)Math.Round(Number(w[1]) / FrameTime));
+                break;
+            case "look":
+                Look();
+                break;
+            case "screen":
+                Screen.width = int.Parse(w[1]);
+                Screen.height = int.Parse(w[2]);
+                Frames(1);
+                break;
+            case "suspend":
+                EngineLoop.Suspend();
+                Frames(1);
+                break;
+            case "quit":
+                return false;
+            default:
+                Console.WriteLine("Commands: tap NAME | tap X Y | down X Y | move X Y | up | key Escape|UpArrow|DownArrow | click NAME | wait SECONDS | look | screen W H | suspend | quit");
+                break;
+        }
+        return EngineLoop.Running;
+    }
+
+    static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+    bool Point(string[] w, int at)
+    {
+        touch = new Vector2(Number(w[at]), Number(w[at + 1]));
+        return true;
+    }
+
+    /// <summary>An object named so that can be tapped and is on screen.</summary>
+    bool Find(string name)
+    {
+        var target = UnityEngine.Object.FindObjectsOfType<Collider2D>()
+            .FirstOrDefault(c => c.enabled && c.gameObject.name == name && OnScreen(c.transform.position));
+        if (target == null)
+        {
+            Console.WriteLine("Nothing to tap named " + name);
+            return false;
+        }
+        touch = target.transform.position;
+        return true;
+    }
+
+    static bool OnScreen(Vector2 p)
+    {
+        Camera camera = Camera.main;
+        Vector2 c = camera.transform.position;
+        return Math.Abs(p.x - c.x) <= camera.orthographicSize * camera.aspect && Math.Abs(p.y - c.y) <= camera.orthographicSize;
+    }
+
+    void Touch(bool pressed)
+    {
+        Input.SetMouse(Camera.main.WorldToScreenPoint(touch), pressed);
+        Frames(1);
+    }
+
+    static void Click(string name)
+    {
+        var control = UnityEngine.Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.gameObject.name == name && t.GetComponent<IPointerClickHandler>() != null);
+        if (control == null)
+        {
+            Console.WriteLine("No control named " + name);
+            return;
+        }
+        foreach (var handler in control.gameObject.GetComponents<IPointerClickHandler>())
+            handler.OnPointerClick(new PointerEventData());
+        Frames(1);
+    }
+
+    /// <summary>Prints every active object on screen that shows something or can be tapped, and the
+    /// canvas controls.</summary>
+    static void Look()
+    {
+        foreach (var t in UnityEngine.Object.FindObjectsOfType<Transform>())
+        {
+            var go = t.gameObject;
+            string shows = (go.GetComponent<Text>() is Text text ? " \"" + text.text + "\"" : "")
+                + (go.GetComponent<Image>() is Image image ? " fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : "")
+                + (go.GetComponent<SkeletonAnimation>() is SkeletonAnimation skeleton ? " animation " + skeleton.state.GetCurrent(0) : "");
+            if (go.GetComponent<IPointerClickHandler>() != null)
+                Console.WriteLine(go.name + " (control)");
+            else if ((shows != "" || go.GetComponent<SpriteRenderer>() != null || go.GetComponent<Collider2D>() != null) && OnScreen(t.position))
+                Console.WriteLine(go.name + " " + (Vector2)t.position + shows);
+        }
+    }
+
+    public static void Frames(int count)
+    {
+        for (int i = 0; i < count && EngineLoop.Frame(FrameTime); i++)
+        {
+        }
+    }
+}
