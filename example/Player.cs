@@ -75,6 +75,11 @@ public class Player
 
     bool Point(string[] w, int at)
     {
+        if (w.Length < at + 2)
+        {
+            Console.WriteLine("Give a point: X Y");
+            return false;
+        }
         touch = new Vector2(Number(w[at]), Number(w[at + 1]));
         return true;
     }
@@ -128,7 +133,9 @@ public class Player
             var go = t.gameObject;
             string shows = (go.GetComponent<Text>() is Text text ? " \"" + text.text + "\"" : "")
                 + (go.GetComponent<Image>() is Image image ? " fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : "")
-                + (go.GetComponent<SkeletonAnimation>() is SkeletonAnimation skeleton ? " animation " + skeleton.state.GetCurrent(0) : "");
+                + (go.GetComponent<SkeletonAnimation>() is SkeletonAnimation skeleton ? " animation " + skeleton.state.GetCurrent(0) : "")
+                + (go.GetComponent<ParticleSystem>() is ParticleSystem particles && particles.startSize > 0 ? " size " + particles.startSize.ToString("0.00", CultureInfo.InvariantCulture) : "")
+                + (go.GetComponent<ParticleSystem>() is ParticleSystem emitter && emitter.enableEmission ? " emitting" : "");
             if (go.GetComponent<IPointerClickHandler>() != null)
                 Console.WriteLine(go.name + " (control)");
             else if ((shows != "" || go.GetComponent<SpriteRenderer>() != null || go.GetComponent<Collider2D>() != null) && OnScreen(t.position))

@@ -70,8 +70,8 @@ public static class Scene
 
         menu.exitDialogue = Obj("ExitDialogue", t, 0, 0, -5);
         Backdrop(menu.exitDialogue.transform);
-        Button("ExitSubmit", menu.exitDialogue.transform, -1.5f, 0, B.ExitSubmit);
-        Button("ExitCancel", menu.exitDialogue.transform, 1.5f, 0, B.ExitCancel);
+        Button("ExitSubmit", menu.exitDialogue.transform, -1.5f, 0, B.ExitSubmit, z: -1);
+        Button("ExitCancel", menu.exitDialogue.transform, 1.5f, 0, B.ExitCancel, z: -1);
         menu.exitDialogue.SetActive(false);
 
         var canvas = Obj("Canvas", t);
@@ -224,7 +224,7 @@ public static class Scene
         fire.din = Clip("din", 0.3f);
         fire.prefabFxExellent = Art(Obj("ExcellentFX", prefabs), 1, 1).gameObject;
         fire.windowParameters = new[] { 3, 3, 3, 3, 3, 3, 2, 2, 2, 2, 2, 2, 1, 1, 0, 0 };
-        fire.nameSkinPersonage = new[] { "girl", "boy", "granny", "grandpa", "cat", "dog" };
+        fire.nameSkinPersonage = new[] { "girl", "boy", "granny", "grandpa", "cat", "dog", "baby", "uncle" };
         fire.colors = new[] { new Color32(220, 80, 60, 255), new Color32(90, 140, 220, 255), new Color32(240, 200, 90, 255) };
 
         var car = Art(Obj("FireCar", t, 4.5f, -2.5f, -1), 4, 2);

@@ -13,7 +13,14 @@ namespace UnityEngine
         static int lastId;
         readonly int id = ++lastId;
         internal bool destroyed;
-        public string name;
+        string objectName;
+
+        /// <summary>A component's name is its GameObject's.</summary>
+        public string name
+        {
+            get { return this is Component c ? c.gameObject.name : objectName; }
+            set { objectName = value; }
+        }
 
         public int GetInstanceID() { return id; }
 
@@ -367,7 +374,6 @@ namespace UnityEngine
             Input.Reset();
             Screen.width = 1920;
             Screen.height = 1080;
-            Application.platform = RuntimePlatform.Android;
         }
 
         /// <summary>Runs one frame of dt seconds; false once the application has quit.</summary>

@@ -1,5 +1,6 @@
 // Stand-in for the maker's audio framework: an audio library of named clips, sound groups with
-// mute, pause and release, looping and music. Nothing is heard: each sound started prints a line.
+// mute, pause and release, looping and music. Nothing is heard: each sound started, and each
+// stopped before its end, prints a line.
 using System;
 using System.Collections.Generic;
 using OBTAVEL.Audio;
@@ -122,14 +123,19 @@ namespace OBTAVEL.Audio
 
         public PlayingSound Start()
         {
-            AudioControllerBase.playing.RemoveAll(s => !s.loop && !s.paused && Time.unscaledTime >= s.end);
+            AudioControllerBase.playing.RemoveAll(s => s.Ended);
             end = Time.unscaledTime + clip.length;
             AudioControllerBase.playing.Add(this);
             Console.WriteLine("Sound: " + clip.name + " (" + group + (loop ? ", loop" : "") + (AudioControllerBase.groups[group].muted ? ", muted" : "") + ")");
             return this;
         }
 
-        public void Stop() { AudioControllerBase.playing.Remove(this); }
+        public void Stop()
+        {
+            if (!Ended && AudioControllerBase.playing.Remove(this)) Console.WriteLine("Sound stopped: " + clip.name);
+        }
+
+        bool Ended { get { return !loop && !paused && Time.unscaledTime >= end; } }
 
         /// <summary>A paused sound keeps what is left of it for later.</summary>
         internal void SetPaused(bool value)
