@@ -15,7 +15,7 @@ public sealed class Game : IDisposable
     readonly TextWriter console = Console.Out;
     readonly Player player;
 
-    public Game(int seed = 1)
+    public Game(int seed = 5)
     {
         Console.SetOut(output);
         player = new Player(seed);
@@ -65,7 +65,7 @@ public sealed class Game : IDisposable
     {
         var log = new StringBuilder();
         var road = RoadLocation.Instance;
-        for (float t = 0; t < seconds; t += 0.1f)
+        for (float t = 0; t < seconds && !road.pump.activeSelf; t += 0.1f)
         {
             var next = UnityEngine.Object.FindObjectsOfType<Obstacle>()
                 .Where(o => o.type == type && o.transform.position.x > 0.9f && o.transform.position.y < 0.1f)
@@ -94,7 +94,7 @@ public sealed class Game : IDisposable
     {
         ToRoad();
         string log = FillGauge();
-        return log + Do("wait 4", "tap NextLocation", "wait 6");
+        return log + Do("wait 4", "tap NextLocation", "wait 2.1");
     }
 
     /// <summary>Taps a resident's window once the car is free.</summary>
