@@ -131,11 +131,12 @@ public class Player
         foreach (var t in UnityEngine.Object.FindObjectsOfType<Transform>())
         {
             var go = t.gameObject;
+            var particles = go.GetComponent<ParticleSystem>();
             string shows = (go.GetComponent<Text>() is Text text ? " \"" + text.text + "\"" : "")
                 + (go.GetComponent<Image>() is Image image ? " fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : "")
                 + (go.GetComponent<SkeletonAnimation>() is SkeletonAnimation skeleton ? " animation " + skeleton.state.GetCurrent(0) : "")
-                + (go.GetComponent<ParticleSystem>() is ParticleSystem particles && particles.startSize > 0 ? " size " + particles.startSize.ToString("0.00", CultureInfo.InvariantCulture) : "")
-                + (go.GetComponent<ParticleSystem>() is ParticleSystem emitter && emitter.enableEmission ? " emitting" : "");
+                + (particles != null && particles.startSize > 0 ? " size " + particles.startSize.ToString("0.00", CultureInfo.InvariantCulture) : "")
+                + (particles != null && particles.enableEmission ? " emitting" : "");
             if (go.GetComponent<IPointerClickHandler>() != null)
                 Console.WriteLine(go.name + " (control)");
             else if ((shows != "" || go.GetComponent<SpriteRenderer>() != null || go.GetComponent<Collider2D>() != null) && OnScreen(t.position))

@@ -205,8 +205,9 @@ namespace UnityEngine
             get
             {
                 RectTransform parent = transform.parent?.GetComponent<RectTransform>();
-                Rect p = GetComponent<Canvas>() != null || parent == null ? new Rect(0, 0, Screen.width, Screen.height) : parent.rect;
+                Rect p = new Rect(0, 0, Screen.width, Screen.height);
                 if (GetComponent<Canvas>() != null) return p;
+                if (parent != null) p = parent.rect;
                 return new Rect(0, 0, p.width * (anchorMax.x - anchorMin.x) + sizeDelta.x, p.height * (anchorMax.y - anchorMin.y) + sizeDelta.y);
             }
         }
