@@ -125,7 +125,7 @@ public class Player
     }
 
     /// <summary>Prints every active object on screen that shows something or can be tapped, and the
-    /// canvas controls.</summary>
+    /// canvas controls and panels.</summary>
     static void Look()
     {
         foreach (var t in UnityEngine.Object.FindObjectsOfType<Transform>())
@@ -139,6 +139,8 @@ public class Player
                 + (particles != null && particles.enableEmission ? " emitting" : "");
             if (go.GetComponent<IPointerClickHandler>() != null)
                 Console.WriteLine(go.name + " (control)");
+            else if (go.GetComponent<RectTransform>() is RectTransform panel)
+                Console.WriteLine(go.name + " (panel " + panel.rect.width + " x " + panel.rect.height + ")");
             else if ((shows != "" || go.GetComponent<SpriteRenderer>() != null || go.GetComponent<Collider2D>() != null) && OnScreen(t.position))
                 Console.WriteLine(go.name + " " + (Vector2)t.position + shows);
         }
