@@ -84,25 +84,40 @@ public class Player
         return true;
     }
 
-    /// <summary>An object named so that can be tapped and is on screen.</summary>
+    /// <summary>An object named so that can be tapped and is on screen; the touch goes to its part on screen.</summary>
     bool Find(string name)
     {
         var target = UnityEngine.Object.FindObjectsOfType<Collider2D>()
-            .FirstOrDefault(c => c.enabled && c.gameObject.name == name && OnScreen(c.transform.position));
+            .FirstOrDefault(c => c.enabled && c.gameObject.name == name && OnScreen(c.transform, out _));
         if (target == null)
         {
             Console.WriteLine("Nothing to tap named " + name);
             return false;
         }
-        touch = target.transform.position;
+        OnScreen(target.transform, out touch);
         return true;
     }
 
-    static bool OnScreen(Vector2 p)
+    /// <summary>Whether the object's scale isn't zero and a part of its sprite (or its position, when it
+    /// has none) is in the camera's view; middle is the middle of that part.</summary>
+    public static bool OnScreen(Transform t, out Vector2 middle)
     {
         Camera camera = Camera.main;
-        Vector2 c = camera.transform.position;
-        return Math.Abs(p.x - c.x) <= camera.orthographicSize * camera.aspect && Math.Abs(p.y - c.y) <= camera.orthographicSize;
+        Vector2 c = camera.transform.position, p = t.position, scale = t.lossyScale;
+        var renderer = t.GetComponent<SpriteRenderer>();
+        Vector2 size = renderer != null && renderer.sprite != null ? renderer.sprite.bounds.size : Vector3.zero;
+        bool x = Part(p.x, Math.Abs(size.x * scale.x) / 2, c.x, camera.orthographicSize * camera.aspect, out middle.x);
+        bool y = Part(p.y, Math.Abs(size.y * scale.y) / 2, c.y, camera.orthographicSize, out middle.y);
+        return scale.x != 0 && scale.y != 0 && x && y;
+    }
+
+    /// <summary>Whether the span of half width extent around p overlaps the view's span around c (a
+    /// point: lies in it); middle is the middle of the overlap.</summary>
+    static bool Part(float p, float extent, float c, float view, out float middle)
+    {
+        float from = Math.Max(p - extent, c - view), to = Math.Min(p + extent, c + view);
+        middle = (from + to) / 2;
+        return from < to || extent == 0 && from == to;
     }
 
     void Touch(bool pressed)
@@ -141,7 +156,7 @@ public class Player
                 Console.WriteLine(go.name + " (control)");
             else if (go.GetComponent<RectTransform>() is RectTransform panel)
                 Console.WriteLine(go.name + " (panel " + panel.rect.width + " x " + panel.rect.height + ")");
-            else if ((shows != "" || go.GetComponent<SpriteRenderer>() != null || go.GetComponent<Collider2D>() != null) && OnScreen(t.position))
+            else if ((shows != "" || go.GetComponent<SpriteRenderer>() != null || go.GetComponent<Collider2D>() != null) && OnScreen(t, out _))
                 Console.WriteLine(go.name + " " + (Vector2)t.position + shows);
         }
     }

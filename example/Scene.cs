@@ -250,7 +250,7 @@ public static class Scene
         }
 
         var hose = Art(Obj("Hose", t, 8, -1, -5), 3, 1.5f).gameObject;
-        Box(hose, 2, 1.5f);
+        Box(hose, 3, 1.5f);
         fire.hose = hose.AddComponent<Hose>();
         fire.hose.hoseTransform = hose.transform;
         fire.hose.pointWater = Obj("Nozzle", hose.transform).transform;

@@ -6,7 +6,7 @@ using Xunit;
 
 public class FireTests
 {
-    static int Medals { get { return FireLocation.Instance.tableFinish.medals.Count(m => m.localScale.x > 0.99f); } }
+    static int Medals(Game g) { return g.Do("look").Split('\n').Count(l => l.StartsWith("Medal")); }
 
     [Fact]
     public void RescuesAndTheHoseEndTheRoundWithAllMedals()
@@ -24,7 +24,7 @@ public class FireTests
         Assert.Contains("Offer scene opened: RateMeScene", g.Do("wait 12"));
         Assert.Equal("x6", Game.Get<Text>("FireCount").text);
         Assert.Equal("x6", Game.Get<Text>("RescueCount").text);
-        Assert.Equal(3, Medals);
+        Assert.Equal(3, Medals(g));
         g.Do("tap Menu");
         Assert.Equal(GameManager.Scenes.Menu, GameManager.Instance.gLayout.scene);
     }
@@ -48,7 +48,7 @@ public class FireTests
         Assert.Contains("Offer scene opened: RateMeScene", g.Do("wait 70"));
         Assert.Equal("x" + fires, Game.Get<Text>("FireCount").text);
         Assert.Equal("x" + rescued, Game.Get<Text>("RescueCount").text);
-        Assert.Equal(medals, Medals);
+        Assert.Equal(medals, Medals(g));
     }
 
     [Fact]

@@ -47,9 +47,11 @@ public sealed class Game : IDisposable
         return UnityEngine.Object.FindObjectsOfType<Transform>().Any(t => t.gameObject.name == name && Math.Abs(t.position.y) <= 4);
     }
 
+    /// <summary>The middle of the object's part on screen, where a player would press it.</summary>
     public static string Pos(Component c)
     {
-        return FormattableString.Invariant($"{c.transform.position.x} {c.transform.position.y}");
+        Player.OnScreen(c.transform, out Vector2 p);
+        return FormattableString.Invariant($"{p.x} {p.y}");
     }
 
     public string ToGarage() { return Do("tap Play", "wait 5"); }
