@@ -207,7 +207,7 @@ public class FireLocation : BaseController {
             // colors needs at least as many entries as there are houses.
             houses[i].Init(colors[i]);
             for (int j = 0; j < houses[i].windows.Length; j++) {
-                houses[i].windows[j].Init(windowParameters[witerator], nameSkinPersonage[witerator2]);
+                houses[i].windows[j].Init(windowParameters[witerator], windowParameters[witerator] == 2 ? nameSkinPersonage[witerator2] : null);
                 if (windowParameters[witerator] == 2) {
                     witerator2++;
                 }

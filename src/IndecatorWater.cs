@@ -19,7 +19,9 @@ public class IndecatorWater : MonoBehaviour
     public void AddWater(float value)
     {        
         // Each unit adds a tenth of the gauge, so ten buckets fill it; End runs from the tween's
-        // completion, once the fill reaches 1.
+        // completion, once the fill reaches 1. A fill still running is completed first, so it
+        // adds its whole share.
+        DOTween.Kill(notch, true);
         notch.DOFillAmount(notch.fillAmount + (value / 10), 0.2f).OnComplete(() => {if (notch.fillAmount >= 1) { RoadLocation.Instance.End();}});
         
     }

@@ -54,6 +54,8 @@ public class PauseModule : MonoBehaviour
         Time.timeScale = 1;
         AudioControllerBase.Pause(false);
         interfaceBtn.SetActive(true);
+        // Stops a slide-in that is still running, so its completion cannot freeze time again.
+        DOTween.Kill(gameObject.transform);
         gameObject.transform.DOMoveY(8, 0.4f).SetEase(Ease.OutBack).OnComplete(() => 
         { 
             RoadLocation.Instance._Pause = false;

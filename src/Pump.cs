@@ -73,8 +73,11 @@ public class Pump : InputBase
 
     public override bool OnTouchDown(Vector2 point)
     {
-        // The result is discarded, so a deactivated pump still takes touches.
-        ChackActive();
+        // A deactivated pump takes no touches.
+        if (!ChackActive())
+        {
+            return false;
+        }
 
         focus = true;
         // Keeps input focus on the pump so move and release events reach it even after the touch

@@ -236,6 +236,7 @@ public class RoadLocation : BaseController
                     // over five seconds.
                     speedRoad = 1.5f;
                     PlayAnimation(1);
+                    tweenSpeed.Kill(false);
                     tweenSpeed = DOVirtual.Float(speedRoad, statRoadSpeed, 5, UpdateSpeed);
                 }
                 AudioController.PlaySound(clips[0], StreamGroup.FX);
@@ -283,6 +284,7 @@ public class RoadLocation : BaseController
                 {
                     // A booster ramps up to top speed in half a second, then eases back to normal
                     // speed over ten seconds.
+                    tweenSpeed.Kill(false);
                     tweenSpeed = DOVirtual.Float(speedRoad, maxRoadSpeed, 0.5f, UpdateSpeed).OnComplete(() =>
                     {
                         if (!crash)

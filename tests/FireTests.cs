@@ -55,6 +55,7 @@ public class FireTests
     public void WindowsGetTheirParametersAndOneRescueRunsAtATime()
     {
         using var g = new Game();
+        ((FireLocation)GameManager.Instance.layouts[(int)GameManager.Scenes.Fire].controller).nameSkinPersonage = new[] { "girl", "boy", "granny", "grandpa", "cat", "dog" };
         g.ToFire();
         var residents = Game.Windows(2);
         Assert.All(Game.Windows(3), w => Assert.Equal(1.14f, w.fire.fire.startSize, 3));

@@ -34,6 +34,9 @@ public class PauseTests
         Assert.Equal(4, segment.obstacles.Count);
         g.Do("key Escape", "wait 1", "tap Resume", "wait 0.5");
         Assert.False(Game.Shown("Resume"));
+        g.Do("key Escape", "wait 0.2", "key Escape", "wait 1");
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(Game.Shown("Resume"));
     }
 
     [Fact]

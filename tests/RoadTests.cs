@@ -43,7 +43,7 @@ public class RoadTests
     [Fact]
     public void EachObstacleTypeGetsItsReaction()
     {
-        using var g = new Game(3);
+        using var g = new Game(12);
         g.ToRoad();
         Assert.Contains("Sound: barrier-hit", g.Meet(Hazard.barriers));
         Assert.True(Road.speedRoad < Road.statRoadSpeed);
@@ -55,11 +55,19 @@ public class RoadTests
         string boost = g.Meet(Hazard.accelerator) + g.Do("wait 0.5");
         Assert.Contains("Sound: boost", boost);
         Assert.True(Road.speedRoad > Road.statRoadSpeed);
+        Assert.Contains("Sound: barrier-hit", g.Meet(Hazard.barriers, 8));
+        g.Do("wait 5.5");
+        Assert.Equal(Road.statRoadSpeed, Road.speedRoad, 3);
 
         float water = Road.IndWater.waterCount;
         string bucket = g.Meet(Hazard.bucket) + g.Do("wait 1");
         Assert.Contains("Sound: water", bucket);
         Assert.Equal(water + 0.1f, Road.IndWater.waterCount, 3);
+        Road.IndWater.AddWater(1);
+        g.Do("wait 0.1");
+        Road.IndWater.AddWater(1);
+        g.Do("wait 0.5");
+        Assert.Equal(water + 0.3f, Road.IndWater.waterCount, 3);
     }
 
     [Fact]
@@ -76,6 +84,9 @@ public class RoadTests
         g.Do("key UpArrow", "wait 0.5");
         Assert.Equal(0.82f, Road.carTransform.localPosition.y, 3);
 
+        Road.pump.GetComponent<Pump>().isDeActive = true;
+        g.Do("tap Pump", "wait 0.4");
+        Road.pump.GetComponent<Pump>().isDeActive = false;
         for (int stroke = 0; stroke < 9; stroke++)
             g.Do("tap Pump", "wait 0.4");
         g.Do("wait 2");
