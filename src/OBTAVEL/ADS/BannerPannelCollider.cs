@@ -25,32 +25,32 @@ namespace OBTAVEL.ADS
 		{
 			if (this.collider2d != null)
 			{
-				Vector2 zero = Vector2.zero;
-				Vector2 vector = Vector2.zero;
+				Vector2 size = Vector2.zero;
+				Vector2 position = Vector2.zero;
 				if (this.mainCamera)
 				{
 					// Converts the pixel size to world units by taking the difference of two
 					// screen points, which cancels the camera offset.
-					Vector2 vector2 = this.mainCamera.ScreenToWorldPoint(sz);
-					Vector2 vector3 = this.mainCamera.ScreenToWorldPoint(Vector2.zero);
-					zero = vector2 - vector3;
-					vector = new Vector2((float)Screen.width * anchor.x, (float)Screen.height * anchor.y);
-					vector = this.mainCamera.ScreenToWorldPoint(vector);
+					Vector2 sizeCorner = this.mainCamera.ScreenToWorldPoint(sz);
+					Vector2 origin = this.mainCamera.ScreenToWorldPoint(Vector2.zero);
+					size = sizeCorner - origin;
+					position = new Vector2(Screen.width * anchor.x, Screen.height * anchor.y);
+					position = this.mainCamera.ScreenToWorldPoint(position);
 				}
 				// Half-size offset scaled by (1 - 2*anchor): anchor 0 gives +half, 0.5 gives 0 and
 				// 1 gives -half, so the box grows away from the edge.
-				Vector2 vector4 = zero * 0.5f;
+				Vector2 offset = size * 0.5f;
 				// Both axes get a margin based on the height; with height 1 and margin 0.2, each
 				// side grows by 0.2.
-				zero.x += zero.y * this.margin;
-				zero.y += zero.y * this.margin;
-				this.collider2d.size = zero;
+				size.x += size.y * this.margin;
+				size.y += size.y * this.margin;
+				this.collider2d.size = size;
 				anchor *= -2f;
-				vector4.x *= anchor.x + 1f;
-				vector4.y *= anchor.y + 1f;
-				this.collider2d.offset = vector4;
+				offset.x *= anchor.x + 1f;
+				offset.y *= anchor.y + 1f;
+				this.collider2d.offset = offset;
 				// With no camera, the size and position stay at zero.
-				base.transform.position = vector;
+				base.transform.position = position;
 			}
 		}
 		#endregion
