@@ -226,7 +226,7 @@ public class RoadLocation : BaseController
     {
         switch(numType)
         {
-            case (0):
+            case (int)Obstacle.roadFacilities.barriers:
                 GameObject fxCrash = Instantiate(FX[0], ObstacleObject.transform.position, Quaternion.identity);
                 fxCrash.transform.parent = roadSegments[numSelectionSegment].transform;
 
@@ -242,7 +242,7 @@ public class RoadLocation : BaseController
                 AudioController.PlaySound(clips[0], StreamGroup.FX);
                 Destroy(ObstacleObject);
                 break;
-            case (1):
+            case (int)Obstacle.roadFacilities.hole:
                 if (!crash)
                 {
                     PumpActivate();
@@ -250,7 +250,7 @@ public class RoadLocation : BaseController
                     AudioController.PlaySound(clips[1], StreamGroup.FX);
                 }
                 break;
-            case (2):
+            case (int)Obstacle.roadFacilities.pitpuddle:
                 GameObject fxCrash2 = Instantiate(FX[1], ObstacleObject.transform.position, Quaternion.identity);
                 fxCrash2.transform.parent = roadSegments[numSelectionSegment].transform;
                 if (!crash) {
@@ -259,7 +259,7 @@ public class RoadLocation : BaseController
                         
                 AudioController.PlaySound(clips[3], StreamGroup.FX);
                 break;
-            case (3):
+            case (int)Obstacle.roadFacilities.bucket:
                 if (!crash)
                 {
                     ObstacleObject.GetComponent<Obstacle>().numSort = 25;
@@ -277,7 +277,7 @@ public class RoadLocation : BaseController
                     );
                 }                
                 break;
-            case (4):
+            case (int)Obstacle.roadFacilities.accelerator:
                 PlayAnimation(3);
                 AudioController.PlaySound(clips[4], StreamGroup.FX);
                 if (!crash)
