@@ -29,7 +29,7 @@ public class FireCar : MonoBehaviour
 
     private int countSegmentActive = 1;
 
-    public Transform ransform
+    public Transform GetTransform
     {
         get
         {
@@ -131,8 +131,8 @@ public class FireCar : MonoBehaviour
 
             window.PersonageAnimation.state.SetAnimation(0, "Happy", true);
 
-            float ang = Random.Range(0.5f, 1.5f);
-            var vec = new Vector2(ladderPos_y.position.x - ang, -3.2f);
+            float offset = Random.Range(0.5f, 1.5f);
+            var vec = new Vector2(ladderPos_y.position.x - offset, -3.2f);
             window.PersonageTransform.DOMove(vec, 1.3f).SetEase(Ease.InOutExpo).OnComplete(() =>
             {
                 // The car is freed only after the character lands, so no other window can start a

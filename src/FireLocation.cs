@@ -134,9 +134,9 @@ public class FireLocation : BaseController {
             carIsOccupied = true;
             // Cleared at once so a second tap on the same window cannot send the car again.
             window.Personage_t = false;
-            Vector2 cit = window.gameObject.transform.position;
+            Vector2 windowPosition = window.gameObject.transform.position;
             // The car stops 2.9 units right of the window and keeps its own height.
-            car.transform.DOMove(new Vector2(cit.x + 2.9f, car.transform.position.y), 0.5f);
+            car.transform.DOMove(new Vector2(windowPosition.x + 2.9f, car.transform.position.y), 0.5f);
             car.LadderActivate(window);
         }
     }

@@ -89,19 +89,19 @@ namespace OBTAVEL.IAP
 		/// </summary>
 		private void EnableObject()
 		{
-			bool flag = false;
+			bool visible = false;
 			if (this.product == Products.SKU_ADMOB)
 			{
 				if (Application.isEditor || Application.isMobilePlatform)
 				{
-					flag = ManagerGoogle.IsAdmobEnabled();
+					visible = ManagerGoogle.IsAdmobEnabled();
 				}
 			}
 			else
 			{
-				flag = BillingManager.IsProductPurchased(productName);
+				visible = BillingManager.IsProductPurchased(productName);
 			}
-			EnableObject(flag);
+			EnableObject(visible);
 		}
 		#endregion Override Functions
 
