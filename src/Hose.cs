@@ -66,7 +66,7 @@ public class Hose : InputBase {
     // Update is called once per frame
     void Update() {
         if (dwn) {
-            tmpVector = (Vector3)InputManager.Instance.GetDeltaPosition();
+            tmpVector = InputManager.Instance.GetDeltaPosition();
             hoseTransform.position = InputManager.Instance.GetTouchPosition();
             // Re-pins z at -5 each frame after the touch position overwrites it.
             transform.DOMoveZ(-5, 0.0f);

@@ -15,13 +15,12 @@ namespace OBTAVEL.SceneManagement
 
         public InterstitialAdsOffer()
         {
-            HashSet<string> temp = new HashSet<string>();
-            temp.Add(Scenes.None);
-            temp.Add(Scenes.MainMenu);
-            temp.Add(Scenes.RateMeScene);
-            temp.Add(Scenes.PurchaseMeNew);
-            temp.Add(Scenes.HomeADSBox);
-            this.not_allowed_interstitial = temp;
+            this.not_allowed_interstitial = new HashSet<string>();
+            this.not_allowed_interstitial.Add(Scenes.None);
+            this.not_allowed_interstitial.Add(Scenes.MainMenu);
+            this.not_allowed_interstitial.Add(Scenes.RateMeScene);
+            this.not_allowed_interstitial.Add(Scenes.PurchaseMeNew);
+            this.not_allowed_interstitial.Add(Scenes.HomeADSBox);
         }
 
         public override HashSet<string> ScenesList() { return this.not_allowed_interstitial; }
