@@ -282,11 +282,8 @@ public static class Scene
 
     static Window NewWindow(Transform house, int number, float x, float y)
     {
-        var go = Obj("Window" + (number + 1), house, x, y, -0.5f);
+        var go = Button("Window" + (number + 1), house, x, y, B.window, z: -0.5f).gameObject;
         var window = go.AddComponent<Window>();
-        Art(go, 1, 1);
-        Box(go, 1, 1);
-        Buttons(go, B.window, false);
         window.number = number;
         window.smoke = Art(Obj("Smoke", go.transform), 1, 1).gameObject;
         window.personage = Obj("Resident", go.transform).AddComponent<SkeletonAnimation>();
