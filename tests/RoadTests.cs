@@ -126,7 +126,7 @@ public class RoadTests
         Assert.Equal(0, Time.timeScale);
 
         g.Do("tap Restart", "wait 1", "key Escape", "wait 1");
-        Assert.Equal(1, Time.timeScale == 0 ? 1 : 0);
+        Assert.Equal(0, Time.timeScale);
         Assert.True(Game.Shown("Resume"));
         g.Do("tap Resume", "wait 1", "wait 61", "tap Menu");
         Assert.Equal(GameManager.Scenes.Menu, GameManager.Instance.gLayout.scene);
